@@ -53,7 +53,7 @@ public class Inputs : MonoBehaviour
         // it.
         foreach (var audioClip in sounds)
         {
-            var instance = Instantiate(soundPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            var instance = Instantiate(soundPrefab, Vector3.zero, Quaternion.identity);
             instance.transform.parent = soundTransform;
             var source = instance.GetComponent<AudioSource>();
             source.clip = audioClip;
