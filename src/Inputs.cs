@@ -32,7 +32,7 @@ public class Inputs : MonoBehaviour
     private float cpt = 0.0f;
     private bool hasMoved;
     private bool won;
-    private int gameId;
+    private int sceneId;
     public enum GameState { Intro, Game, Loose, Win }
     public GameState gameState;
 
@@ -149,7 +149,7 @@ public class Inputs : MonoBehaviour
         // one more ChangeScene, which reaches the win branch instead of dying.
         if (hasMoved && Mathf.Abs(axisH) <= 0 && !won)
         {
-            if(gameId >= journey.Length-1)
+            if(sceneId >= journey.Length-1)
             {
                 ChangeScene();
                 return;
@@ -199,11 +199,11 @@ public class Inputs : MonoBehaviour
     {
         soundSource.Stop();
         soundSource.PlayOneShot(loose);
-        // Ending sprite and text are chosen by gameId, the index of the next scene, so gameOvers
+        // Ending sprite and text are chosen by sceneId, the index of the next scene, so gameOvers
         // and texts need at least journey.Length - 1 entries.
-        gameImage.sprite = gameOvers[gameId];
+        gameImage.sprite = gameOvers[sceneId];
         gameOverText.enabled = true;
-        gameOverText.text = texts[gameId];
+        gameOverText.text = texts[sceneId];
         infoRestart.SetActive(true);
         gameState = GameState.Loose;
     }
@@ -212,16 +212,16 @@ public class Inputs : MonoBehaviour
     {
         // Scene i uses journey[i] and sounds[i], so sounds must be at least as long as journey, or
         // PlaySound throws.
-        gameImage.sprite = journey[gameId];
-        PlaySound(gameId);
-        gameId++;
+        gameImage.sprite = journey[sceneId];
+        PlaySound(sceneId);
+        sceneId++;
         // Past the last scene, the win text reuses texts at the final journey index.
-        if (gameId > journey.Length - 1)
+        if (sceneId > journey.Length - 1)
         {
             soundSource.Stop();
             soundSource.PlayOneShot(win);
             gameOverText.enabled = true;
-            gameOverText.text = texts[gameId - 1];
+            gameOverText.text = texts[sceneId - 1];
             infoRestart.SetActive(true);
             gameState = GameState.Win;
             won = true;
